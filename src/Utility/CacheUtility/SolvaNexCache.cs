@@ -28,12 +28,12 @@ namespace SolvaNex.Utility.CacheUtility
             return instance;
         }
 
-        public void AddObject(string name, object dt)
+        public void AddObject(string name, object obj)
         {
             ObjectCache cache = MemoryCache.Default;
             CacheItemPolicy cip = new CacheItemPolicy();
             cip.SlidingExpiration = TimeSpan.FromMinutes(30);
-            cache.Set(name, dt, cip);
+            cache.Set(name, obj, cip);
         }
 
         public void AddObjectForever(string name, object obj)
